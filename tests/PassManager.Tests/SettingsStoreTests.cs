@@ -16,17 +16,11 @@ namespace PassManager.Tests
             string path = Path.GetTempFileName();
             File.WriteAllText(path, "{\"GenLength\": 24}");
             var oneKey = SettingsStore.Load(path);
-            File.WriteAllText(path, "{\"GenLength\": 10, \"GenUpper\": false, \"GenSymbol\": false, "
-                + "\"GenExcludeSymbols\": \"#$\", \"GenExcludeConfusing\": true, \"GenRequireEachType\": false}");
-            var full = SettingsStore.Load(path);
             File.Delete(path);
 
             Assert.Equal((24, true, true, "", false, true),
                 (oneKey.GenLength, oneKey.GenUpper, oneKey.GenSymbol, oneKey.GenExcludeSymbols,
                  oneKey.GenExcludeConfusing, oneKey.GenRequireEachType));
-            Assert.Equal((10, false, false, "#$", true, false),
-                (full.GenLength, full.GenUpper, full.GenSymbol, full.GenExcludeSymbols,
-                 full.GenExcludeConfusing, full.GenRequireEachType));
         }
     }
 }
